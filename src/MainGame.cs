@@ -48,7 +48,7 @@ namespace WordGame
             // Catch unhandled exceptions
             Application.Current.UnhandledException += (s, e) =>
                 {
-                    MessageBox.Show("Letter Glide has encountered an internal error and must now exit.", "Letter Glide", MessageBoxButton.OK);
+                    System.Windows.MessageBox.Show("Letter Glide has encountered an internal error and must now exit.", "Letter Glide", MessageBoxButton.OK);
                 };
 
             graphics.PreferredBackBufferWidth = 384;

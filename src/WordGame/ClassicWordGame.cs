@@ -2,7 +2,6 @@ namespace WordGame {
 	using Microsoft.Xna.Framework;
 	using Microsoft.Xna.Framework.Graphics;
 	using FarseerPhysics.Dynamics;
-	using FarseerPhysics.Dynamics.Contacts;
 	using FarseerPhysics.Dynamics.Joints;
 
 	using WordGame.WordGameCore;

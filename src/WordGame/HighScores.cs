@@ -1,6 +1,5 @@
 namespace WordGame {
 	using System.Collections.Generic;
-	using ExEnSilver;
 	using System.IO.IsolatedStorage;
 	using System.Xml.Serialization;
 	using FarseerPhysics;

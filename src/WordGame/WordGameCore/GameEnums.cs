@@ -2,9 +2,7 @@ using Microsoft.Xna.Framework.Graphics;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.DebugView;
 using WordGame.MenuSystem;
-using ExEn;
 
 namespace WordGame {
     public enum GameState

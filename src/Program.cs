@@ -1,0 +1,1 @@
+new WordGame.MainGame().Run();
