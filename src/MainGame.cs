@@ -99,6 +99,13 @@ namespace WordGame
                 // No data exists
                 m_highScores = new HighScores();
             }
+
+            //Load the puzzle left unfinished at the last exit
+            m_gameResumed = IsolatedStorageSettings.ApplicationSettings.Contains("resume");
+            if (m_gameResumed)
+            {
+                m_saveStateData = (SaveStateData)IsolatedStorageSettings.ApplicationSettings["resume"];
+            }
             loadGameContent();
 
         }
@@ -169,7 +176,16 @@ namespace WordGame
 
         protected override void UnloadContent()
         {
-          
+            // Keep a started, unfinished puzzle for Resume at the next start
+            if (m_wordGame.solved())
+            {
+                IsolatedStorageSettings.ApplicationSettings.Remove("resume");
+            }
+            else if (m_wordGame.letters != null)
+            {
+                IsolatedStorageSettings.ApplicationSettings["resume"] = m_saveStateData;
+            }
+            IsolatedStorageSettings.ApplicationSettings.Save();
         }
 
         #endregion

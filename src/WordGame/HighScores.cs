@@ -43,7 +43,8 @@ namespace WordGame {
 		}
 
 		private void save() {
-
+			IsolatedStorageSettings.ApplicationSettings["scores"] = this;
+			IsolatedStorageSettings.ApplicationSettings.Save();
 		}
 	}
 }
