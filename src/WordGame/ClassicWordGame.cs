@@ -185,6 +185,7 @@ namespace WordGame {
 					if (word.solved) {
 						int i = random.Next(word.letters.Count);
 						word.letters[i].solved = false;
+						word.solved = false;
 					}
 				}
 
