@@ -12,7 +12,7 @@ namespace FarseerPhysics.Dynamics
     {
         // Travel and turn in one step are capped so that nothing crosses a wall.
         private const float MaxTravel = 0.4f, MaxTurn = 0.5f;
-        private const int Iterations = 8;
+        private const int Iterations = 20;
 
         private readonly List<Body> bodies = new List<Body>();
         private readonly List<Joint> joints = new List<Joint>();
