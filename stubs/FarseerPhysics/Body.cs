@@ -43,14 +43,19 @@ namespace FarseerPhysics.Dynamics
             }
         }
 
-        // A body that turns dynamic takes its mass and inertia from its fixtures' boxes.
+        // A static body stands still; one that turns dynamic takes its mass and inertia from its fixtures' boxes.
         public BodyType BodyType
         {
             get { return bodyType; }
             set
             {
                 bodyType = value;
-                if (value != BodyType.Dynamic) return;
+                if (value == BodyType.Static)
+                {
+                    LinearVelocity = Vector2.Zero;
+                    AngularVelocity = 0;
+                    return;
+                }
                 Mass = 0;
                 inertia = 0;
                 foreach (Fixture fixture in FixtureList)

@@ -105,6 +105,28 @@ namespace WordGame.Tests
         }
 
         [Fact]
+        public void WonTilesSpinAndSettleBackIntoTheGrid()
+        {
+            using (MainGame game = start())
+            {
+                WordGameInterface puzzle = newGame(game, GameType.Easy);
+                foreach (LetterTile tile in puzzle.unsolvedLetters.ToList())
+                    puzzle.solveLetter(tile);
+                call(game, "winSequence");
+                game.RunOneFrame();
+                Assert.All(puzzle.letters, tile => Assert.NotEqual(0, tile.tile.Body.AngularVelocity));
+                Stopwatch clock = Stopwatch.StartNew();
+                while (clock.ElapsedMilliseconds < 3300)
+                    game.RunOneFrame();
+                Assert.All(puzzle.letters, tile =>
+                {
+                    Assert.True(Microsoft.Xna.Framework.Vector2.Distance(tile.tile.Body.Position, tile.solveBox.Body.Position) < 0.1f);
+                    Assert.InRange(tile.tile.Body.Rotation, -0.1f, 0.1f);
+                });
+            }
+        }
+
+        [Fact]
         public void DisplayTime()
         {
             using (MainGame game = new MainGame())
