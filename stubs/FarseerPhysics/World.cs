@@ -51,6 +51,7 @@ namespace FarseerPhysics.Dynamics
 
         public void Step(float dt)
         {
+            if (dt <= 0) return;
             Body[] all;
             Joint[] pulls;
             lock (bodies)
@@ -58,7 +59,6 @@ namespace FarseerPhysics.Dynamics
                 all = bodies.ToArray();
                 pulls = joints.ToArray();
             }
-            if (dt <= 0) return;
 
             foreach (Body body in all)
                 if (body.moves() && !body.IgnoreGravity)
