@@ -61,7 +61,7 @@ namespace FarseerPhysics.Dynamics
                 foreach (Fixture fixture in FixtureList)
                 {
                     Vector2 min, max;
-                    fixture.localBounds(out min, out max);
+                    fixture.bounds(Vector2.Zero, 0, out min, out max);
                     Vector2 size = max - min;
                     float mass = fixture.Density * size.X * size.Y;
                     Mass += mass;

@@ -55,22 +55,13 @@ namespace FarseerPhysics.Dynamics
                 && !(CollisionGroup < 0 && CollisionGroup == other.CollisionGroup);
         }
 
-        internal void localBounds(out Vector2 min, out Vector2 max)
+        // The bounding box of the polygon placed at position, turned by rotation.
+        internal void bounds(Vector2 position, float rotation, out Vector2 min, out Vector2 max)
         {
-            min = max = shape[0];
+            min = max = position + rotate(shape[0], rotation);
             foreach (Vector2 corner in shape)
             {
-                min = Vector2.Min(min, corner);
-                max = Vector2.Max(max, corner);
-            }
-        }
-
-        internal void bounds(out Vector2 min, out Vector2 max)
-        {
-            min = max = Body.Position + rotate(shape[0], Body.Rotation);
-            foreach (Vector2 corner in shape)
-            {
-                Vector2 placed = Body.Position + rotate(corner, Body.Rotation);
+                Vector2 placed = position + rotate(corner, rotation);
                 min = Vector2.Min(min, placed);
                 max = Vector2.Max(max, placed);
             }

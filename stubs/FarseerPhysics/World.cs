@@ -94,8 +94,8 @@ namespace FarseerPhysics.Dynamics
             if (bodyA == bodyB || shareA + shareB == 0 || !a.collidesWith(b)) return;
 
             Vector2 minA, maxA, minB, maxB;
-            a.bounds(out minA, out maxA);
-            b.bounds(out minB, out maxB);
+            a.bounds(bodyA.Position, bodyA.Rotation, out minA, out maxA);
+            b.bounds(bodyB.Position, bodyB.Rotation, out minB, out maxB);
             float overlapX = Math.Min(maxA.X, maxB.X) - Math.Max(minA.X, minB.X);
             float overlapY = Math.Min(maxA.Y, maxB.Y) - Math.Max(minA.Y, minB.Y);
             if (overlapX <= 0 || overlapY <= 0) return;
@@ -113,8 +113,8 @@ namespace FarseerPhysics.Dynamics
             if (closing >= 0) return;
             float push = -(1 + Math.Max(a.Restitution, b.Restitution)) * closing / (shareA + shareB);
             Vector2 tangent = new Vector2(-normal.Y, normal.X);
-            float rub = MathHelper.Clamp(-Vector2.Dot(relative, tangent) / (shareA + shareB),
-                -push * (float)Math.Sqrt(a.Friction * b.Friction), push * (float)Math.Sqrt(a.Friction * b.Friction));
+            float grip = push * (float)Math.Sqrt(a.Friction * b.Friction);
+            float rub = MathHelper.Clamp(-Vector2.Dot(relative, tangent) / (shareA + shareB), -grip, grip);
             Vector2 impulse = normal * push + tangent * rub;
             bodyA.LinearVelocity -= impulse * shareA;
             bodyB.LinearVelocity += impulse * shareB;
