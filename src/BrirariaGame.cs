@@ -178,8 +178,8 @@ namespace WordGame
 
         if (lookAtBody != null)
         {
-            mouseCoords.X += lookAtBody.Position.X;
-            mouseCoords.Y += lookAtBody.Position.Y;
+            mouseCoords.X += lookAtBody.Position.X * 2;
+            mouseCoords.Y += lookAtBody.Position.Y * 2;
         }
         else
         {
@@ -200,8 +200,8 @@ namespace WordGame
 
         if (lookAtBody != null)
         {
-            positionInMeters.X += lookAtBody.Position.X;
-            positionInMeters.Y += lookAtBody.Position.Y;
+            positionInMeters.X += lookAtBody.Position.X * 2;
+            positionInMeters.Y += lookAtBody.Position.Y * 2;
         }
         else
         {

@@ -75,7 +75,7 @@ namespace WordGame.MenuSystem
             if( title != null )
             {
                 activeScreen = screens[title];
-                activeScreen.enableButtons(false);
+                activeScreen.enableButtons(true);
             }
             
         }

@@ -5,6 +5,8 @@ using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using FarseerPhysics.Dynamics;
+using FarseerPhysics.Factories;
 using WordGame.MenuSystem;
 using WordGame.WordGameCore;
 using Xunit;
@@ -38,6 +40,7 @@ namespace WordGame.Tests
 
         private static WordGameInterface newGame(MainGame game, GameType type)
         {
+            get<MenuManager>(game, "m_menuManager").setActiveScreen(null); // as the menu's choice does
             call(game, "newGame", type);
             WordGameInterface puzzle = get<WordGameInterface>(game, "m_wordGame");
             Assert.True(SpinWait.SpinUntil(() => puzzle.gameIsReady, 10000));
@@ -54,10 +57,10 @@ namespace WordGame.Tests
                 Assert.NotNull(game.fontTextSmall);
                 Assert.All(new[] { MenuButtons.Easy, MenuButtons.Medium, MenuButtons.Hard }, id => Assert.True(visible(game, id)));
                 Assert.False(visible(game, MenuButtons.Continue));
-                // the buttons are disabled bodies, clicked through TestPoint
+                // the active screen's buttons are enabled bodies, clicked through TestPoint
                 Button easy = get<MenuManager>(game, "m_menuManager").getScreen("Main").buttons.Single(b => b.ID == MenuButtons.Easy);
                 Microsoft.Xna.Framework.Vector2 centre = easy.Fixture.Body.Position;
-                Assert.False(easy.Fixture.Body.Enabled);
+                Assert.True(easy.Fixture.Body.Enabled);
                 Assert.True(easy.Fixture.TestPoint(ref centre));
             }
         }
@@ -101,6 +104,20 @@ namespace WordGame.Tests
                 call(game, "OnDeactivated", game, EventArgs.Empty);
                 Assert.Equal(GameState.AT_MENU, game.m_currentGameState);
                 Assert.True(visible(game, MenuButtons.Continue));
+            }
+        }
+
+        [Fact]
+        public void FollowingABodyMapsThePointerAsFollowingItsPosition()
+        {
+            using (MainGame game = start())
+            {
+                Body body = BodyFactory.CreateRectangle(game.world, 1, 1, 1, new Microsoft.Xna.Framework.Vector2(3, -2));
+                game.lookAt(body);
+                Microsoft.Xna.Framework.Vector2 mouse = game.getMouseWorldPosition(), finger = game.getFingerWorldPosition();
+                game.lookAt(body.Position);
+                Assert.Equal(game.getMouseWorldPosition(), mouse);
+                Assert.Equal(game.getFingerWorldPosition(), finger);
             }
         }
 
@@ -156,6 +173,7 @@ namespace WordGame.Tests
             {
                 Assert.True(visible(game, MenuButtons.Resume));
                 // what pressing Resume does
+                get<MenuManager>(game, "m_menuManager").setActiveScreen(null);
                 call(game, "createNewGame");
                 game.m_currentGameState = GameState.RESUME_GAME;
                 WordGameInterface puzzle = get<WordGameInterface>(game, "m_wordGame");
