@@ -731,10 +731,10 @@ namespace WordGame
                                 m_highScores.addEasy(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
                                 break;
                             case GameType.Medium:
-                                m_highScores.medEasy(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
+                                m_highScores.addMedium(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
                                 break;
                             case GameType.Hard:
-                                m_highScores.hardEasy(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
+                                m_highScores.addHard(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
                                 break;
                         }
                     }

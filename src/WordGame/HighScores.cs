@@ -24,10 +24,10 @@ namespace WordGame {
 		public void addEasy(double d) {
 			addScore(easyScores, d);
 		}
-		public void medEasy(double d) {
+		public void addMedium(double d) {
 			addScore(medScores, d);
 		}
-		public void hardEasy(double d) {
+		public void addHard(double d) {
 			addScore(hardScores, d);
 		}
 		private void addScore(List<double> scores, double d) {
