@@ -50,7 +50,7 @@ namespace WordGame
          * used to display this item on screen.
          */
         private Body lookAtBody;
-        private Vector2 lookAtLocataion;
+        private Vector2 lookAtLocation;
         protected GraphicsDeviceManager graphics;
         protected Matrix projection;
         //debug view renders all farseer objects onto the game as wire frame.
@@ -137,12 +137,12 @@ namespace WordGame
     public void lookAt(Body body)
     {
         lookAtBody = body;
-        lookAtLocataion = Vector2.Zero;
+        lookAtLocation = Vector2.Zero;
     }
-    public void lookAt(Vector2 lookAtLocataion)
+    public void lookAt(Vector2 lookAtLocation)
     {
         this.lookAtBody = null;
-        this.lookAtLocataion = lookAtLocataion;
+        this.lookAtLocation = lookAtLocation;
     }
 
 
@@ -157,7 +157,7 @@ namespace WordGame
         }
         else
         {
-            tempView = Matrix.CreateTranslation(-lookAtLocataion.X, -lookAtLocataion.Y, 0);
+            tempView = Matrix.CreateTranslation(-lookAtLocation.X, -lookAtLocation.Y, 0);
 
         }
 
@@ -183,7 +183,7 @@ namespace WordGame
         }
         else
         {
-            mouseCoords += lookAtLocataion*2;
+            mouseCoords += lookAtLocation*2;
         }
 
         return mouseCoords * .5f;
@@ -205,7 +205,7 @@ namespace WordGame
         }
         else
         {
-            positionInMeters += lookAtLocataion*2;
+            positionInMeters += lookAtLocation*2;
         }
 
         return positionInMeters * 0.5f;

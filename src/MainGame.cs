@@ -18,7 +18,7 @@ namespace WordGame
     public class MainGame : BrirariaGame
     {
         #region -fields-
-        public const int PENELTY = 10000; // ms on error
+        public const int PENALTY = 10000; // ms on error
         private WordGame.WordGameCore.WordGameInterface m_wordGame;
 
         private Vector2 backgroundOrigin;
@@ -250,8 +250,8 @@ namespace WordGame
 
                         }
 
-                        KeyboardState keyboaredState = Keyboard.GetState();
-                        if (keyboaredState.IsKeyDown(Keys.Escape) || Keyboard.GetState().IsKeyDown(Keys.Space))
+                        KeyboardState keyboardState = Keyboard.GetState();
+                        if (keyboardState.IsKeyDown(Keys.Escape) || Keyboard.GetState().IsKeyDown(Keys.Space))
                         {
                             m_currentGameState = GameState.AT_MENU;
                         }
@@ -403,7 +403,7 @@ namespace WordGame
         {           
             spriteBatch.Begin();
 
-            double score = m_saveStateData.GameMilliseconds + MainGame.PENELTY * m_saveStateData.WrongPlancmentCount;
+            double score = m_saveStateData.GameMilliseconds + MainGame.PENALTY * m_saveStateData.WrongPlancmentCount;
 
             String text = "Score: " + getDisplayTime(score);
             Vector2 size = fontHighScore.MeasureString(text);
@@ -652,9 +652,9 @@ namespace WordGame
             if (letterTile != null)
             {
                 Body physicsBody = letterTile.Body;
-                LetterTile punter = (LetterTile)physicsBody.UserData;
-                punter.isPicked = true;
-                fingerDragJoint.startDragging(punter, physicsBody.Position);
+                LetterTile pickedTile = (LetterTile)physicsBody.UserData;
+                pickedTile.isPicked = true;
+                fingerDragJoint.startDragging(pickedTile, physicsBody.Position);
 
                 if (m_wordGame.solved())
                 {
@@ -728,13 +728,13 @@ namespace WordGame
                         switch (m_saveStateData.Type)
                         {
                             case GameType.Easy:
-                                m_highScores.addEasy(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
+                                m_highScores.addEasy(m_saveStateData.GameMilliseconds + PENALTY * m_saveStateData.WrongPlancmentCount);
                                 break;
                             case GameType.Medium:
-                                m_highScores.addMedium(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
+                                m_highScores.addMedium(m_saveStateData.GameMilliseconds + PENALTY * m_saveStateData.WrongPlancmentCount);
                                 break;
                             case GameType.Hard:
-                                m_highScores.addHard(m_saveStateData.GameMilliseconds + PENELTY * m_saveStateData.WrongPlancmentCount);
+                                m_highScores.addHard(m_saveStateData.GameMilliseconds + PENALTY * m_saveStateData.WrongPlancmentCount);
                                 break;
                         }
                     }
