@@ -192,7 +192,7 @@ namespace WordGame
     public Vector2 getMouseScreenPosition()
     {
         MouseState state = Mouse.GetState();
-        return new Vector2(state.X, Mouse.GetState().Y);
+        return new Vector2(state.X, state.Y);
     }
     public Vector2 getFingerWorldPosition()
     {

@@ -79,7 +79,6 @@ namespace WordGame
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
             splashScreen = Content.Load<Texture2D>("SplashScreen");
-            spriteBatch = new SpriteBatch(GraphicsDevice);
             spriteBatch.Begin();
             spriteBatch.Draw(splashScreen, Vector2.Zero, null, Color.White, 0,
                     Vector2.Zero, 1f, SpriteEffects.None, 1f);
@@ -92,7 +91,7 @@ namespace WordGame
             if (IsolatedStorageSettings.ApplicationSettings.Contains("scores"))
             {
                 // Data exists
-                m_highScores = ((HighScores)(IsolatedStorageSettings.ApplicationSettings["scores"]));
+                m_highScores = (HighScores)IsolatedStorageSettings.ApplicationSettings["scores"];
             }
             else
             {
@@ -240,7 +239,7 @@ namespace WordGame
                         // Update whatever state the input device is in
                         GamePadState gamePad = GamePad.GetState(PlayerIndex.One);
                         GamePadButtons buttons = gamePad.Buttons;
-                        if (buttons.Back == Microsoft.Xna.Framework.Input.ButtonState.Pressed)
+                        if (buttons.Back == ButtonState.Pressed)
                         {
                             // player wants to go back to the menu, so replace this
                             // screen with the menu screen.
@@ -339,8 +338,6 @@ namespace WordGame
                         || wasKeyJustPressed(Keys.Escape))
                     {
                         // If they're on the Main menu then they want to leave!					
-                        String s = m_menuManager.getActiveScreenName();
-
                         Exit();
 
                     }
@@ -375,7 +372,6 @@ namespace WordGame
                 case GameState.AT_MENU:
                     {
                         spriteBatch.Begin();
-                        String name = m_menuManager.getActiveScreenName();
                         spriteBatch.Draw(splashScreen, Vector2.Zero, null, Color.White);
                         spriteBatch.End();
 
@@ -506,11 +502,11 @@ namespace WordGame
             DateTime time = new DateTime(1, 1, 1, hours, minutes, seconds);
             String string_time;
             if (ms >= 60 * 60 * 1000) {
-                string_time =String.Format("{0:HH:mm:ss}", time).ToString();
+                string_time = String.Format("{0:HH:mm:ss}", time);
             }
 
             else {
-                string_time=(String.Format("{0:mm:ss}", time)).ToString();
+                string_time = String.Format("{0:mm:ss}", time);
             }
             return string_time;
         }
@@ -587,8 +583,6 @@ namespace WordGame
         // Moves the dragged tile, or starts a drag while the button is held
         private void MouseMove()
         {
-            MouseState m = Mouse.GetState();
-            Vector2 pos = new Vector2(m.X - 240, -(Mouse.GetState().Y - 400));
             if (fingerDragJoint.Dragging)
             {
                 fingerDragJoint.move(getFingerWorldPosition());
@@ -639,7 +633,7 @@ namespace WordGame
             }
             foreach (LetterTile l in tilesLeft)
             {
-                if ((l.tile.TestPoint(ref pos)))
+                if (l.tile.TestPoint(ref pos))
                 {
 
                     letterTile = l.tile;

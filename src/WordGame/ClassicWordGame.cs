@@ -102,7 +102,6 @@ namespace WordGame {
 				bool wordAcross = getRandomInt(0, 1) < 1;
 				xLoc = getRandomInt(3);
 				yLoc = getRandomInt(3);
-				int maxWordLength = this.maxWordLength;
 				if (wordAcross) {
 					addWord(0, yLoc, Direction.ACROSS, maxWordLength, maxWordLength);
 				} else {

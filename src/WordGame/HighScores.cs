@@ -14,7 +14,7 @@ namespace WordGame {
 			medScores = new List<double>();
 			hardScores = new List<double>();
 
-			for (double i = 0; i < 5; i++) {
+			for (int i = 0; i < 5; i++) {
 				easyScores.Add(0);
 				medScores.Add(0);
 				hardScores.Add(0);

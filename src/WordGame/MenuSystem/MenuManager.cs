@@ -95,10 +95,8 @@ namespace WordGame.MenuSystem
         
         public MenuButtons update(GameTime gameTime, bool mouseDown, bool mouseUp,BrirariaGame brirariaGame)
         {
-            MainGame game = (MainGame)brirariaGame;
-
             MenuButtons buttonIDPressed = MenuButtons.None;
-            Vector2 xnaPosition = game.getMouseWorldPosition();
+            Vector2 xnaPosition = brirariaGame.getMouseWorldPosition();
 
             foreach (Button button in activeScreen.buttons)
             {
