@@ -250,7 +250,7 @@ namespace WordGame
                         }
 
                         KeyboardState keyboardState = Keyboard.GetState();
-                        if (keyboardState.IsKeyDown(Keys.Escape) || Keyboard.GetState().IsKeyDown(Keys.Space))
+                        if (keyboardState.IsKeyDown(Keys.Escape) || keyboardState.IsKeyDown(Keys.Space))
                         {
                             m_currentGameState = GameState.AT_MENU;
                         }
